@@ -215,6 +215,17 @@ namespace TickSample
             txtBox.AppendText("\r\n");
         }
 
+        private void MainForm_Load(object sender, EventArgs e)
+        {
+            // Creates the quote component and joins its events to the handlers above.
+            m_app = new JDESUNAPQuoteOBJLib.ApplicationJDESUNAPQuote();
+            m_app.OnSystemStatus += m_app_OnSystemStatus;
+            m_app.OnSymbolRefresh += m_app_OnSymbolRefresh;
+            m_app.OnSymbolTick += m_app_OnSymbolTick;
+            m_app.OnSymbolSunrise += m_app_OnSymbolSunrise;
+            m_app.OnSymbolTickList += m_app_OnSymbolTickList;
+        }
+
         private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             //關閉行情元件

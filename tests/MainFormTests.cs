@@ -36,18 +36,24 @@ namespace TickSample.Tests
         }
 
         /// <summary>
-        /// Pumps messages until the log holds the text or 20 seconds pass, and returns the log
-        /// without its time prefixes.
+        /// Pumps messages until done answers true or 20 seconds pass.
+        /// </summary>
+        private static void Pump(Func<bool> done)
+        {
+            for (DateTime until = DateTime.Now.AddSeconds(20); !done() && DateTime.Now < until; Thread.Sleep(10))
+            {
+                Application.DoEvents();
+            }
+        }
+
+        /// <summary>
+        /// Pumps messages until the log holds the text, and returns the log without its time
+        /// prefixes.
         /// </summary>
         private static string WaitForLog(MainForm form, string text)
         {
             Control log = form.Controls["txtLog"];
-            DateTime until = DateTime.Now.AddSeconds(20);
-            while (!log.Text.Contains(text) && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
+            Pump(() => log.Text.Contains(text));
             return Regex.Replace(log.Text, @"\[\d\d:\d\d:\d\d\] ", "");
         }
 
@@ -102,7 +108,7 @@ namespace TickSample.Tests
                 + "SystemStatus change: CurrentStatus=False\r\n", WaitForLog(form, "CurrentStatus=False"));
             Assert.Equal("10.4|10.3||||10.5|10.6|10.7|10.8|10.9", Levels(form));
 
-            string reset = WaitForLog(form, "count=3\r\n[0] Time=090000 P=10 V=5 TV=5\r\n[1] Time=090001 P=10.1 V=1 TV=6\r\n[2] Time=090002 P=9.9");
+            string reset = WaitForLog(form, "[2] Time=090002 P=9.9");
             Assert.EndsWith("CurrentStatus=False\r\nResetTicks\r\nRead ticks: count=3\r\n[0] Time=090000 P=10 V=5 TV=5\r\n[1] Time=090001 P=10.1 V=1 TV=6\r\n[2] Time=090002 P=9.9 V=4 TV=10\r\n", reset);
 
             Assert.Equal("Symbol Sunrise\r\nRead ticks: count=0\r\nAddTick [0] Time=084500 P=11 V=7 TV=7\r\n", WaitForLog(form, "AddTick [0]"));
@@ -131,10 +137,7 @@ namespace TickSample.Tests
             Click(form, "btnClearLog");
 
             Control log = form.Controls["txtLog"];
-            for (DateTime until = DateTime.Now.AddSeconds(20); log.Text != "" && DateTime.Now < until; Thread.Sleep(10))
-            {
-                Application.DoEvents();
-            }
+            Pump(() => log.Text == "");
             Assert.Equal("", log.Text);
             form.Close();
         }

@@ -287,6 +287,10 @@ namespace TickSample
                 return;
             }
 
+            // Index zero means the symbol has no tick yet, as before the day's first trade, so
+            // there is no tick to revise or add.
+            if (idxTick == 0) return;
+
             // An index equal to the local count revises the last tick held, and one past it is the
             // next new tick. Anything higher means ticks were skipped.
             if (idxTick == m_ticks.Count || idxTick == m_ticks.Count + 1)

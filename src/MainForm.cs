@@ -26,9 +26,9 @@ namespace TickSample
         private const int QFIELD_TICKPRICE = 34;
         private const int QFIELD_TICKBID = 36;
         private const int QFIELD_TICKASK = 37;
-        private const int QFILED_TICKVOLUME = 38;
-        private const int QFILED_TICKTOTALVOLUME = 39;
-        private const int QFILED_DP = 53;
+        private const int QFIELD_TICKVOLUME = 38;
+        private const int QFIELD_TICKTOTALVOLUME = 39;
+        private const int QFIELD_DP = 53;
         /// <summary>
         /// Column positions within each row of the two-dimensional array returned by GetTick.
         /// </summary>
@@ -132,7 +132,7 @@ namespace TickSample
 
         private void UpdateFiveBidAsk(object[] qd)
         {
-            int dp = (int)qd[QFILED_DP];
+            int dp = (int)qd[QFIELD_DP];
             double dBestBid1 = Convert.ToDouble(qd[QFIELD_BESTBID1]) / _base10[dp];
             double dBestBid2 = Convert.ToDouble(qd[QFIELD_BESTBID2]) / _base10[dp];
             double dBestBid3 = Convert.ToDouble(qd[QFIELD_BESTBID3]) / _base10[dp];
@@ -274,7 +274,7 @@ namespace TickSample
         private void ProcessTickUpdate(object[] qd)
         {
             int idxTick = (int)qd[QFIELD_TICKINDEX];
-            int dp = (int)qd[QFILED_DP];
+            int dp = (int)qd[QFIELD_DP];
 
             // Check if the ticks is resetted
             if (idxTick < m_ticks.Count)
@@ -301,8 +301,8 @@ namespace TickSample
                 tick.Price = Convert.ToDouble(qd[QFIELD_TICKPRICE]) / _base10[dp];
                 tick.Bid = Convert.ToDouble(qd[QFIELD_TICKBID]) / _base10[dp];
                 tick.Ask = Convert.ToDouble(qd[QFIELD_TICKASK]) / _base10[dp];
-                tick.Volume = (int)qd[QFILED_TICKVOLUME];
-                tick.TotalVolume = (int)qd[QFILED_TICKTOTALVOLUME];
+                tick.Volume = (int)qd[QFIELD_TICKVOLUME];
+                tick.TotalVolume = (int)qd[QFIELD_TICKTOTALVOLUME];
 
                 // Removing the last entry and then adding the revised tick replaces it and leaves
                 // Count unchanged.
@@ -378,7 +378,7 @@ namespace TickSample
             // The quote's tick index equals the number of ticks so far, so ticks 1 through sumTk
             // make the whole list. Zero skips GetTick and returns an empty list.
             int sumTk = (int)qd[QFIELD_TICKINDEX];
-            int dp = (int)qd[QFILED_DP];
+            int dp = (int)qd[QFIELD_DP];
             if (sumTk > 0)
             {
                 object[,] tmpTks = (object[,])m_app.GetTick(strSymbolID, 1, sumTk);
@@ -405,7 +405,7 @@ namespace TickSample
         private List<Tick> ReadTicks(string strSymbolID, int StartIdx, int lCount)
         {
             var qd = (object[])m_app.GetQuote(strSymbolID);
-            int dp = (int)qd[QFILED_DP];
+            int dp = (int)qd[QFIELD_DP];
 
             List<Tick> ticks = new List<Tick>(1024);
 

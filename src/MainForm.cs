@@ -337,12 +337,12 @@ namespace TickSample
                 for (int j = 0; j < lAddedTick; j++)
                 {
                     Tick tick = new Tick();
-                    tick.Time = (int)ticksJump[j, 1];
-                    tick.Price = Convert.ToDouble(ticksJump[j, 2]) / _base10[dp];
-                    tick.Bid = Convert.ToDouble(ticksJump[j, 4]) / _base10[dp];
-                    tick.Ask = Convert.ToDouble(ticksJump[j, 5]) / _base10[dp];
-                    tick.Volume = (int)ticksJump[j, 6];
-                    tick.TotalVolume = (int)ticksJump[j, 7];
+                    tick.Time = (int)ticksJump[j, TFIELD_TIME];
+                    tick.Price = Convert.ToDouble(ticksJump[j, TFIELD_PRICE]) / _base10[dp];
+                    tick.Bid = Convert.ToDouble(ticksJump[j, TFIELD_BID]) / _base10[dp];
+                    tick.Ask = Convert.ToDouble(ticksJump[j, TFIELD_ASK]) / _base10[dp];
+                    tick.Volume = (int)ticksJump[j, TFIELD_VOLUME];
+                    tick.TotalVolume = (int)ticksJump[j, TFIELD_TOTALVOLUME];
 
                     m_ticks.Add(tick);
                     AddLog(true, "AddTick {0}", FormatTick(m_ticks.Count - 1, tick));
@@ -387,12 +387,12 @@ namespace TickSample
                 for (int j = 0; j <= tmpTks.GetUpperBound(0); j++)
                 {
                     Tick tick = new Tick();
-                    tick.Time = (int)tmpTks[j, 1];
-                    tick.Price = Convert.ToDouble(tmpTks[j, 2]) / _base10[dp];
-                    tick.Bid = Convert.ToDouble(tmpTks[j, 4]) / _base10[dp];
-                    tick.Ask = Convert.ToDouble(tmpTks[j, 5]) / _base10[dp];
-                    tick.Volume = (int)tmpTks[j, 6];
-                    tick.TotalVolume = (int)tmpTks[j, 7];
+                    tick.Time = (int)tmpTks[j, TFIELD_TIME];
+                    tick.Price = Convert.ToDouble(tmpTks[j, TFIELD_PRICE]) / _base10[dp];
+                    tick.Bid = Convert.ToDouble(tmpTks[j, TFIELD_BID]) / _base10[dp];
+                    tick.Ask = Convert.ToDouble(tmpTks[j, TFIELD_ASK]) / _base10[dp];
+                    tick.Volume = (int)tmpTks[j, TFIELD_VOLUME];
+                    tick.TotalVolume = (int)tmpTks[j, TFIELD_TOTALVOLUME];
 
                     ticks.Add(tick);
                 }
@@ -415,13 +415,13 @@ namespace TickSample
                 Tick tick = new Tick();
                 // Only this reader fills Idx. The full reader leaves it zero and relies on list
                 // position instead.
-                tick.Idx = (int)tmpTks[j, 0];
-                tick.Time = (int)tmpTks[j, 1];
-                tick.Price = Convert.ToDouble(tmpTks[j, 2]) / _base10[dp];
-                tick.Bid = Convert.ToDouble(tmpTks[j, 4]) / _base10[dp];
-                tick.Ask = Convert.ToDouble(tmpTks[j, 5]) / _base10[dp];
-                tick.Volume = (int)tmpTks[j, 6];
-                tick.TotalVolume = (int)tmpTks[j, 7];
+                tick.Idx = (int)tmpTks[j, TFIELD_INDEX];
+                tick.Time = (int)tmpTks[j, TFIELD_TIME];
+                tick.Price = Convert.ToDouble(tmpTks[j, TFIELD_PRICE]) / _base10[dp];
+                tick.Bid = Convert.ToDouble(tmpTks[j, TFIELD_BID]) / _base10[dp];
+                tick.Ask = Convert.ToDouble(tmpTks[j, TFIELD_ASK]) / _base10[dp];
+                tick.Volume = (int)tmpTks[j, TFIELD_VOLUME];
+                tick.TotalVolume = (int)tmpTks[j, TFIELD_TOTALVOLUME];
 
                 ticks.Add(tick);
             }

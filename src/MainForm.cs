@@ -244,11 +244,11 @@ namespace TickSample
         {
             try
             {
-                string strSymboliID = txtSymbolID.Text.Trim();
-                if (strSymboliID == "") throw new Exception("Please enter a valid symbol ID");
+                string strSymbolID = txtSymbolID.Text.Trim();
+                if (strSymbolID == "") throw new Exception("Please enter a valid symbol ID");
                 // An ID must contain a dot after at least one character, so a leading dot is
                 // rejected.
-                if (strSymboliID.IndexOf('.') <= 0) throw new Exception("Please enter a valid symbol ID");
+                if (strSymbolID.IndexOf('.') <= 0) throw new Exception("Please enter a valid symbol ID");
 
                 // The previous subscription is dropped first so this form holds at most one.
                 if (m_strSymbolID != "")
@@ -261,7 +261,7 @@ namespace TickSample
 
                 // The ID is stored before subscribing so that its first events pass the symbol
                 // filter, and InitTicks reads it.
-                m_strSymbolID = strSymboliID;
+                m_strSymbolID = strSymbolID;
                 m_app.AddSymbolTick(m_strSymbolID);
                 InitTicks();
             }

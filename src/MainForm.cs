@@ -353,10 +353,9 @@ namespace TickSample
         private void InitTicks()
         {
             // 設定買賣價量元件
-            object[] obj = (object[])m_app.GetQuote(m_strSymbolID);
             // Reloads from a fresh quote: the price levels first, then the full tick list, which
             // replaces m_ticks rather than being appended to it.
-            UpdateFiveBidAsk(obj);
+            UpdateFiveBidAsk((object[])m_app.GetQuote(m_strSymbolID));
 
             // 讀取成交序件
             m_ticks = ReadTicks(m_strSymbolID);
@@ -364,8 +363,7 @@ namespace TickSample
             AddLog(true, "Read ticks: count={0}", m_ticks.Count);
             for (int j = Math.Max(m_ticks.Count - 10, 0); j < m_ticks.Count; j++)
             {
-                Tick tick = m_ticks[j];
-                AddLog(false, FormatTick(j, tick));
+                AddLog(false, FormatTick(j, m_ticks[j]));
             }
         }
 
